@@ -1,0 +1,39 @@
+using TorteBex.Library;
+using System.Collections;
+using ALVAVIOSystem.Library;
+
+namespace MasterOpc.Configurator
+{
+	/// <summary>
+	/// Thin wrapper over a non-generic Stack; Pop on an empty stack throws
+	/// InvalidOperationException.
+	/// </summary>
+	public class SchemeCommandStack 
+	{ 
+		Stack commands = new Stack();
+
+		public void Push(ISchemeCommand command)
+		{
+			commands.Push(command);
+		}
+
+		public ISchemeCommand Pop()
+		{
+			ISchemeCommand command = (ISchemeCommand)commands.Pop();
+			return command;
+		}
+
+		public bool IsEmpty
+		{
+			get
+			{ 
+				// Count can never be negative, so this is just Count == 0.
+				return commands.Count <= 0;
+			}
+		}
+		public void Clear()
+		{
+			commands.Clear();
+		}
+	}
+}
