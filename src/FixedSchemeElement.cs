@@ -6,7 +6,6 @@ namespace MasterOpc.Configurator
 
 	using ALVAVIOSystem.Library;
 	using ALVAVIOSystem.Library.Functors;
-    using ALVAVIOSystem.Library.GUI.PropertyGrid;   
 	using AlvaVio.MasterOpc.Common;
 	using TorteBex.Library;
 	using IInternalProperty = AlvaVio.MasterOpc.Common.IProperty; //имя Property слишком общее, чтобы его использовать

@@ -1,5 +1,4 @@
 using System;
-using SchemerTitles = MasterOpc.Configurator.Localization.Строки;
 using System.Xml.Serialization;
 using ALVAVIOSystem.Library;
 using AlvaVio.MasterOpc.Common;
@@ -17,7 +16,7 @@ namespace MasterOpc.Configurator
     /// другое - свойства элемента, которое будет сохраняться в XML и его подузлы, которые тоже будут сохраняться в XML
     /// </summary>
     [TypeConverter(typeof(SchemeElementConverter))]
-    public class SchemeElement : ISchemeElement, ISchemeTreeElement, ISchemeElementServices, ISchemeElementData, ICloneable, AlvaVio.MasterOpc.Common.IChangeTickable
+    public class SchemeElement : ISchemeElement, ISchemeTreeElement, ISchemeElementServices, ISchemeElementData, ICloneable, IChangeTickable
     {
         #region Параметры
 

@@ -1,15 +1,10 @@
 using System;
 using ALVAVIOSystem.Library;
 using DarkGray.OpcServer;
+using AlvaVio.OPC;
 using AlvaVio.MasterOpc.Common;
 using TorteBex.Library;
-using ALVAVIOSystem.Library.Drawing;
-using Faboo.mTreeView;
 
-using ItemTitles = MasterOpc.Configurator.Localization.Строки;
-using SchemerTitles = MasterOpc.Configurator.Localization.Строки;
-using ServerConnectionException = Alvavio.Opc.Exceptions.ServerConnectionException;
-using ActivateProp = AlvaVio.MasterOpc.Common.BooleanProperty;
 
 namespace MasterOpc.Configurator
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using ALVAVIOSystem.Library.GUI;
-using TorteBex.Library.ProjectSchemer;
 using TorteBex.Library;
 
 namespace MasterOpc.Configurator.GUI

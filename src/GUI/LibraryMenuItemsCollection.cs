@@ -25,7 +25,7 @@ namespace MasterOpc.Configurator.GUI
 			// Форсируем загрузку корня, так как если другие 
 			//частей конфига не загружены, то не загружены и плагины, а 
 			// схемы в них описанные.
-			IElement root = editor.Root;
+			ISchemeElement root = editor.Root;
 
 			// The menu is rebuilt from scratch on every sync, so items for removed libraries
 			// disappear.
