@@ -81,11 +81,11 @@ namespace MasterOpc.Configurator
         }
 
         /// <summary>
-        /// Undo does nothing, so the removed element is not put back even though IsDone becomes
-        /// false.
+        /// Undo puts the removed element back into the collection it was removed from.
         /// </summary>
         protected override void DoUndo()
         {
+            collection.Add(element);
         }
 
         private IElementCollection collection;
