@@ -185,9 +185,10 @@ namespace MasterOpc.Configurator {
 				{
 					return ObjectHlp.GetDefaultValue(valueType);
 				}
-				// A stored value the type's converter rejects is hidden behind the type default,
-				// but it stays stored.
-				if (TypeDescriptor.GetConverter(valueType).IsValid(_value))
+				// A value of the property's own type is returned as it is; any other stored value
+				// that the type's converter rejects is hidden behind the type default, but it
+				// stays stored.
+				if (valueType.IsInstanceOfType(_value) || TypeDescriptor.GetConverter(valueType).IsValid(_value))
 				{
 					return _value;
 				}
