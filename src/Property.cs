@@ -227,8 +227,9 @@ namespace MasterOpc.Configurator {
 			{
 				if (PropertyDescription is PropRefDescription)
 				{
-					// References save the raw stored id, other values save their string form.
-					return _value.ToString();
+					// References save the stored id string as it is (null when unset), other
+					// values save their string form.
+					return (string)_value;
 				}
 				return ObjectHlp.ToString(this.Value);
 			}
