@@ -66,7 +66,7 @@ namespace ALVAVIOSystem.Library
 		/// </summary>
 		public static void MoveSelectedElements(ArrayList list, int startIndex, int count, int offset)
 		{
-			ArrayList block = list.GetRange(startIndex, count);
+			ArrayList block = new ArrayList(list.GetRange(startIndex, count));
 			list.RemoveRange(startIndex, count);
 			list.InsertRange(startIndex + offset, block);
 		}

@@ -26,6 +26,17 @@ namespace MasterOpc.Configurator.Tests
 		{
 			Core = new Example.DesignCore(System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Driver"), Custom, Messages);
 			Editor = new DesignSchemeEditor(this, delegate { return Selection; }, Core);
+			ReadNames(Root);
+		}
+
+		/// <summary>
+		/// Reads every name once, as the host's tree view does when it first shows the tree.
+		/// </summary>
+		static void ReadNames(ISchemeElement element)
+		{
+			Names(element);
+			foreach (ISchemeElement child in element.TreeElement.ChildElements)
+				ReadNames(child);
 		}
 
 		ISchemeElement IRootContainer.Root
@@ -44,6 +55,38 @@ namespace MasterOpc.Configurator.Tests
 			foreach (string fullName in fullNames)
 				Selection.Add(this[fullName]);
 			return this;
+		}
+
+		/// <summary>
+		/// Runs the action on the next dialog that the code under test shows, from its message loop.
+		/// </summary>
+		public static void OnDialog(System.Action<Form> action)
+		{
+			Timer timer = new Timer();
+			timer.Interval = 50;
+			timer.Tick += delegate
+			{
+				foreach (Form form in Application.OpenForms)
+				{
+					if (form.Modal)
+					{
+						timer.Stop();
+						action(form);
+						return;
+					}
+				}
+			};
+			timer.Start();
+		}
+
+		public static T Find<T>(Control parent) where T : Control
+		{
+			foreach (Control control in parent.Controls)
+			{
+				if (control is T)
+					return (T)control;
+			}
+			return null;
 		}
 
 		public static string[] Names(ISchemeElement element)
