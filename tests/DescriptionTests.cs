@@ -48,5 +48,47 @@ namespace MasterOpc.Configurator.Tests
 			Assert.Same(SchemeElementHlp.GetChildByFullName(root, "COM-порт.Счётчик.Регистр1"), ((SchemeElement)register).FindProperty("Source").Value);
 			Assert.Equal("9c1118f6-d79e-4023-aad1-0405c768463a", register.Data.Id);
 		}
+
+		[Fact]
+		public void SavedDescriptionWinsOverTheStandardOneWhichWinsOverDefaults()
+		{
+			PersistPropertyDescription saved = new PersistPropertyDescription();
+			saved.StandartKind = "IsStartable";
+			saved.DisplayName = "Запуск";
+			saved.IsVisible = "true";
+			PropertyDescriptionFromPersist merged = new PropertyDescriptionFromPersist(saved, null);
+			Assert.Equal("Standard.IsStartable", merged.Name);
+			Assert.Equal("Запуск", merged.DisplayName);
+			Assert.True(merged.IsVisible);
+			Assert.True(merged.IsReadOnly);
+			Assert.False(merged.IsRuntime);
+			Assert.Equal(typeof(bool), merged.Type.ValueType);
+
+			PersistPropertyDescription own = new PersistPropertyDescription();
+			own.StandartKind = "Своё";
+			own.OpcId = "7";
+			merged = new PropertyDescriptionFromPersist(own, null);
+			Assert.Equal("Своё", merged.Name);
+			Assert.Equal("Своё", merged.DisplayName);
+			Assert.Equal(7, merged.OpcId);
+			Assert.Same(TypeDescription.Default, merged.Type);
+
+			own.IsReadOnly = "да";
+			Assert.Throws<System.FormatException>(delegate { new PropertyDescriptionFromPersist(own, null); });
+		}
+
+		[Fact]
+		public void ElementsAreInsertableWhereTheirCategoryIsAChildCategory()
+		{
+			Sample sample = new Sample();
+			SchemeElement meter = sample["COM-порт.Счётчик"];
+			Assert.True(SchemeElementHlp.IsInsertable(meter, "Tag"));
+			Assert.False(SchemeElementHlp.IsInsertable(meter, "Device"));
+			Assert.False(SchemeElementHlp.IsInsertable(sample["COM-порт"], "Tag"));
+			Assert.True(SchemeElementHlp.IsInsertable(sample.Root, "Port"));
+			Assert.False(SchemeElementHlp.IsInsertable(sample["COM-порт.Шлюз"], sample["COM-порт.Счётчик.Флаг"].Description));
+			Assert.False(SchemeElementHlp.IsInsertable((ISchemeElement)null, "Tag"));
+			Assert.Equal(-1, sample["COM-порт"].ChildElements.Add(new SchemeElement(sample["COM-порт.Счётчик.Флаг"].Description)));
+		}
 	}
 }
