@@ -175,6 +175,8 @@ namespace Example
 
 		private void ShowSelected()
 		{
+			// Set anew, so that the properties of a changed element type are read again.
+			grid.SelectedObject = null;
 			grid.SelectedObject = editor.SelectedObject;
 		}
 
@@ -316,6 +318,7 @@ namespace Example
 				if (dialog.ShowDialog(this) != DialogResult.OK)
 					return;
 				root = new SchemeElement(description, SaveLoadPersist.Load(dialog.FileName));
+				tree.SelectedNode = null;
 				tree.Nodes.Clear();
 				UpdateView();
 			}
