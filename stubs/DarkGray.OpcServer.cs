@@ -2,11 +2,10 @@
 // that the configurator's browse space and item properties implement, and the toolkit's copy of
 // an item's standard properties.
 using System;
-using System.Collections;
 
 namespace DarkGray.OpcServer
 {
-	public interface ICommonStandartItemProperties : IEnumerable
+	public interface ICommonStandartItemProperties
 	{
 		string Description { get; set; }
 		bool IsReadable { get; set; }
@@ -112,10 +111,5 @@ namespace DarkGray.OpcServer
 		public double HighInstrumentBound { get { return highInstrumentBound; } set { highInstrumentBound = value; } }
 		public string EuUnits { get { return euUnits; } set { euUnits = value; } }
 		public string[] EuInfo { get { return euInfo; } set { euInfo = value; } }
-
-		public IEnumerator GetEnumerator()
-		{
-			return new ArrayList().GetEnumerator();
-		}
 	}
 }
