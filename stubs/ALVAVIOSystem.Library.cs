@@ -774,7 +774,7 @@ namespace ALVAVIOSystem.Library.GUI
 			return UITypeEditorEditStyle.DropDown;
 		}
 
-		public ICollection GetValues(ITypeDescriptorContext context)
+		private ICollection GetValues(ITypeDescriptorContext context)
 		{
 			if (values != null)
 				return values;

@@ -17,7 +17,7 @@ namespace MasterOpc.Configurator.Tests
 		public void StoredAndDriverLibrariesAreListedAndInserted()
 		{
 			Sample sample = new Sample().Select("COM-порт.Счётчик.Регистр", "COM-порт.Счётчик.Флаг");
-			sample.Editor.ExecuteAction(ActionKind.StoreLibrary, Path.Combine(sample.Custom, "Мои теги.xml"));
+			sample.Editor.ExecuteAction(ActionKind.StoreLibrary, Path.Combine(Sample.Custom, "Мои теги.xml"));
 			IAdditionalMenuItem custom = Single(sample.Editor.CustomLibraryMenuItems);
 			IAdditionalMenuItem driver = Single(sample.Editor.DriverLibraryMenuItems);
 			Assert.Equal("Мои теги", custom.Name);

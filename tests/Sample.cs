@@ -18,7 +18,7 @@ namespace MasterOpc.Configurator.Tests
 		public SchemeElement Root = new SchemeElement(Description, ConfigExample.LoadRootPersist("Config.xml"));
 		public ArrayList Selection = new ArrayList();
 		public ListBox Messages = new ListBox();
-		public string Custom = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.Guid.NewGuid().ToString());
+		public static readonly string Custom = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.Guid.NewGuid().ToString());
 		public Example.DesignCore Core;
 		public DesignSchemeEditor Editor;
 
