@@ -5,7 +5,6 @@ using AlvaVio.OPC;
 using AlvaVio.MasterOpc.Common;
 using TorteBex.Library;
 
-
 namespace MasterOpc.Configurator
 {
     /// <summary>
