@@ -277,11 +277,13 @@ namespace Example
 				Run(IncrementProperties);
 			else if (kind == ActionKind.StoreLibrary || kind == ActionKind.LoadLibrary)
 			{
-				FileDialog dialog = kind == ActionKind.StoreLibrary ? (FileDialog)new SaveFileDialog() : new OpenFileDialog();
-				dialog.InitialDirectory = customFolder;
-				dialog.Filter = "XML|*.xml";
-				if (dialog.ShowDialog(this) == DialogResult.OK)
-					Run(delegate { editor.ExecuteAction(kind, dialog.FileName); });
+				using (FileDialog dialog = kind == ActionKind.StoreLibrary ? (FileDialog)new SaveFileDialog() : new OpenFileDialog())
+				{
+					dialog.InitialDirectory = customFolder;
+					dialog.Filter = "XML|*.xml";
+					if (dialog.ShowDialog(this) == DialogResult.OK)
+						Run(delegate { editor.ExecuteAction(kind, dialog.FileName); });
+				}
 			}
 			else
 				Run(delegate { editor.ExecuteAction(kind); });
