@@ -47,6 +47,10 @@ namespace MasterOpc.Configurator.Tests
 			Assert.NotEqual(stopped, images.GetImageListIndex(sample["COM-порт"]));
 			Assert.Equal(1, images.GetImageListIndex(sample.Root));
 			Assert.Equal(12, view.ImageList.Images.Count);
+
+			TreeView lone = new TreeView();
+			new SchemeTreeSynchronizer(lone).UpdateTree();
+			Assert.Equal("", ((TreeNode)Assert.Single(lone.Nodes)).Text);
 		}
 
 		static string[] Texts(TreeNode node)

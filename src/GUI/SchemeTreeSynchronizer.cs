@@ -13,7 +13,7 @@ namespace MasterOpc.Configurator.GUI
         /// </summary>
         /// <param name="view">The <see cref="TreeView"/> that need to be syncronized </param>
         public SchemeTreeSynchronizer(TreeView view)
-            : this(view, null, null)
+            : this(view, null, new TreeImagesManager(view.ImageList))
         {
         }
 
@@ -167,7 +167,8 @@ namespace MasterOpc.Configurator.GUI
         {
             get
             {
-                return rootContainer.Root;
+                // Without a root container the view keeps one empty top node.
+                return rootContainer != null ? rootContainer.Root : null;
             }
         }
 
