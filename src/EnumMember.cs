@@ -57,9 +57,9 @@ namespace MasterOpc.Configurator
         [XmlIgnore]
         public virtual object Value
         {
-            // The string from XML is converted on each read to the type's value type, and this
-            // fails while typeDescription is not set.
-            get { return Convert.ChangeType(this.ValueForXml, this.typeDescription.ValueType); }
+            // The string from XML is converted in invariant culture on each read to the type's
+            // value type, and this fails while typeDescription is not set.
+            get { return ALVAVIOSystem.Library.Converting.FromInvariantString(this.ValueForXml, this.typeDescription.ValueType); }
         }
         [XmlIgnore]
         public TypeDescription typeDescription;

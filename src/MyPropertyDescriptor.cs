@@ -86,11 +86,11 @@ namespace MasterOpc.Configurator
 		}
 		public override void ResetValue(object component)
 		{
-			// The default value is converted to the property's value type first, so a default
-			// stored as text still gets the correct type.
+			// The default value is converted to the property's value type first, in invariant
+			// culture as it is stored, so a default stored as text still gets the correct type.
 			if(this.CanResetValue(null))
 			{
-				property.Value = Convert.ChangeType(prop.DefaultValue, prop.Type.ValueType);
+				property.Value = Converting.FromInvariantString(prop.DefaultValue, prop.Type.ValueType);
 			}
 		}
 		public override void SetValue(object component, object value)

@@ -89,6 +89,19 @@ namespace MasterOpc.Configurator.Tests
 			source.SetValue(register, sample["COM-порт.Счётчик.Флаг"]);
 			Assert.Equal(sample["COM-порт.Счётчик.Флаг"].Id, register.FindProperty("Source").ValueToSave);
 
+			System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+			System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("ru-RU");
+			try
+			{
+				register.FindProperty("Scale").Value = 3.0;
+				properties["Scale"].ResetValue(register);
+				Assert.Equal(1.5, register.FindProperty("Scale").Value);
+			}
+			finally
+			{
+				System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+			}
+
 			PropertyDescriptor name = properties["NameInTree"];
 			name.SetValue(register, "Ток");
 			Assert.Equal("Ток", register.NameInTree);
