@@ -155,7 +155,7 @@ namespace MasterOpc.Configurator
 				pd.IsRuntime			= "false";
 				pd.IsVisible			= "true";
 				pd.Name					= "Standard." + pd.StandartKind;
-				pd.OpcId				= 100.ToString();
+				pd.OpcId				= 8.ToString();
 				pd.Type					= TypeFromString("string");
 				list.Add(pd);
 			}

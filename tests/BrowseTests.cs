@@ -45,6 +45,9 @@ namespace MasterOpc.Configurator.Tests
 			Assert.Equal("Номер", index.Description);
 			Assert.Equal(typeof(int), register.StandardProperties.ValueType);
 			Assert.Equal(new string[] { "Выкл", "Вкл" }, space.BrowseItem("COM-порт.Счётчик.Флаг").StandardProperties.EuInfo);
+			IBrowseItemProperty euInfo = space.BrowseItem("COM-порт.Счётчик.Флаг").Properties[1];
+			Assert.Equal(8, euInfo.PropertyID);
+			Assert.Equal(new string[] { "Выкл", "Вкл" }, euInfo.Value);
 
 			IBrowseTreeSpaceItem channel = Assert.Single(space.BrowseChilds("COM-порт.Шлюз"));
 			Assert.Equal("COM-порт.Шлюз.Канал", channel.FullName);
