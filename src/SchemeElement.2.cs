@@ -176,11 +176,12 @@ namespace MasterOpc.Configurator {
 		}
 
 		/// <summary>
-		/// Unlike Add, Remove, Move and Sort, clearing records no change tick.
+		/// Like Add, Remove, Move and Sort, clearing records a change tick.
 		/// </summary>
 		public void Clear()
 		{
 			collection.Clear();
+			UpdateChangeTick("Clear");
 		}
 		#endregion	//Реализация IElementCollection
 

@@ -33,6 +33,10 @@ namespace MasterOpc.Configurator.Tests
 			for (int i = 0; i < 3; i++)
 				Assert.True(((IChangeTickable)elements[i]).TickKeeper.ChangeTick > ticks[i]);
 			Assert.Equal(ticks[3], ((IChangeTickable)elements[3]).TickKeeper.ChangeTick);
+
+			long rootTick = ((IChangeTickable)sample.Root).TickKeeper.ChangeTick;
+			sample["COM-порт.Счётчик"].ChildElements.Clear();
+			Assert.True(((IChangeTickable)sample.Root).TickKeeper.ChangeTick > rootTick);
 		}
 
 		[Fact]
