@@ -305,8 +305,8 @@ namespace MasterOpc.Configurator
         {
             get
             {
-                // Methods are built once from the description and cached; a later change of
-                // description does not rebuild them.
+                // Methods are built from the description and cached until SetDirty, which a change
+                // of description calls.
                 if (_Methods == null)
                 {
                     ElementMethodDescription[] methodDescriptions = this.Description.Methods;
@@ -328,7 +328,8 @@ namespace MasterOpc.Configurator
         {
             get
             {
-                // Runtime properties are cached on first read and are not reset by SetDirty.
+                // Runtime properties are cached on first read and reset by SetDirty, which also
+                // rebuilds the properties they are taken from.
                 if (_RuntimeProperties == null)
                     _RuntimeProperties = PropertiesHlp.SelectRuntimeProperties(this.AllProperties);
                 return (IRuntimeProperty[])_RuntimeProperties;
@@ -434,6 +435,8 @@ namespace MasterOpc.Configurator
         public void SetDirty()
         {
             isDirty = true;
+            _Methods = null;
+            _RuntimeProperties = null;
             // The change tick is taken from the high-performance timer so that later changes
             // always carry a larger tick.
             ChangeTick = Win32.HighPerformanceTimer.Now;

@@ -1,5 +1,6 @@
 using AlvaVio.MasterOpc.Common;
 using AlvaVio.OPC;
+using Configurator.Example;
 using Xunit;
 
 namespace MasterOpc.Configurator.Tests
@@ -27,6 +28,24 @@ namespace MasterOpc.Configurator.Tests
 			Assert.Equal(101, description.OpcId);
 			Assert.Equal("Tag", first.FindProperty("MasterOpc.Category").Value);
 			Assert.Equal(2, sample.Root.AllProperties.Length);
+		}
+
+		[Fact]
+		public void MethodsAndRuntimePropertiesFollowTheDescriptionAndTheRebuiltProperties()
+		{
+			Sample sample = new Sample();
+			SchemeElement meter = sample["COM-порт.Счётчик"];
+			Assert.Equal("Reset", Assert.Single(meter.Methods).Name);
+			meter.Description = (ElementDescription)Sample.Description.FindChildDescription("Port", "ComPort").FindChildDescription("Device", "Gateway");
+			Assert.Empty(meter.Methods);
+
+			ElementDescription register = (ElementDescription)ConfigExample.LoadRootDescription("Driver.xml").FindChildDescription("Port", "ComPort").FindChildDescription("Device", "Meter").FindChildDescription("Tag", "Register");
+			SchemeElement element = new SchemeElement(register);
+			element.FindProperty("Scale").PropertyDescription.IsRuntime = true;
+			Assert.Single(element.RuntimeProperties);
+			element.SetDirty();
+			element.FindProperty("Scale").Value = 3.0;
+			Assert.Equal(3.0, ((Property)Assert.Single(element.RuntimeProperties)).Value);
 		}
 
 		[Fact]
