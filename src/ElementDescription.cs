@@ -32,12 +32,12 @@ namespace MasterOpc.Configurator
 		public static int NumInstances = 0;
 		public ElementDescription()
 		{
-			NumInstances ++;
+			System.Threading.Interlocked.Increment(ref NumInstances);
 		}
 
 		~ElementDescription()
 		{
-			NumInstances --;
+			System.Threading.Interlocked.Decrement(ref NumInstances);
 		}
 
 		/// <summary>

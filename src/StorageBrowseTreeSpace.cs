@@ -144,6 +144,15 @@ namespace MasterOpc.Configurator
 
         private SchemeElementChilds FindElement(string fullName)
         {
+            // Both fields are read once under the lock, so a lookup walks one tree even while
+            // Synchronize swaps them.
+            Dictionary<KeyValuePair<StorageBrowseTreeSpaceItem, string>, SchemeElementChilds> elementIndex;
+            SchemeElementChilds root_elements;
+            lock (Synchro)
+            {
+                elementIndex = this.elementIndex;
+                root_elements = this.root_elements;
+            }
             // A null name returns the root set itself, not the root item's children.
             if (fullName == null)
                 return root_elements;

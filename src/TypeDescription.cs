@@ -270,6 +270,7 @@ namespace MasterOpc.Configurator
         bool IsSimple()
         {
             return Name == "undefined" 
+                && IsExact_ForXml
                 && Description == string.Empty 
                 && Kind == "Simple" 
                 && Format == "{0}" 

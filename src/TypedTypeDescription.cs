@@ -72,14 +72,14 @@ namespace MasterOpc.Configurator
             Type valueType = typeDesc.ValueType;
             try
             {
-                // If the conversion fails, the error is traced and the type's default value is
-                // returned instead of throwing.
+                // If the conversion fails, the error is traced and thrown again, so the input is
+                // rejected.
                 return Convert.ChangeType(value, valueType);
             }
             catch (Exception ex)
             {
                 PrilaNo.Diagnostics.TraceHlp.WriteException(ex);
-                return ObjectHlp.GetDefaultValue(valueType);
+                throw;
             }
                 
                 
@@ -294,7 +294,7 @@ namespace MasterOpc.Configurator
         {
             get
             {
-                return "^((\\d){1,3})\\D(\\d{1,3})\\D(\\d{1,3})\\D(\\d{1,3})$";
+                return "^(25[0-5]|2[0-4]\\d|1?\\d?\\d)(\\.(25[0-5]|2[0-4]\\d|1?\\d?\\d)){3}$";
             }
         }
     }

@@ -534,10 +534,10 @@ namespace MasterOpc.Configurator.GUI
 				if (ElementProperty != null)
 				{
 					System.Type returnType = ElementProperty.PropertyDescription.Type.ValueType;
-					// Only exact Int32 or Double count; other numeric types that
-					// IncrementProperties would accept are shown blank here.
-					if (returnType == typeof(System.Int32) ||
-						returnType == typeof(System.Double))
+					// Primitive types and Decimal count, as IncrementProperties converts the
+					// number to them.
+					if (returnType.IsPrimitive ||
+						returnType == typeof(System.Decimal))
 					{
 						return true;
 					}
