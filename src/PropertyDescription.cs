@@ -1,6 +1,9 @@
 using System;
 
 using System.ComponentModel;
+using TorteBex.Library;
+using System.Xml.Serialization;
+using ALVAVIOSystem.Library;
 
 namespace MasterOpc.Configurator {
 	///<summary>
