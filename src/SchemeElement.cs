@@ -318,7 +318,7 @@ namespace MasterOpc.Configurator
                     }
                     _Methods = methods;
                 }
-                return (ISchemeElementMethod[])_Methods;
+                return _Methods;
             }
         }
 
@@ -332,7 +332,7 @@ namespace MasterOpc.Configurator
                 // rebuilds the properties they are taken from.
                 if (_RuntimeProperties == null)
                     _RuntimeProperties = PropertiesHlp.SelectRuntimeProperties(this.AllProperties);
-                return (IRuntimeProperty[])_RuntimeProperties;
+                return _RuntimeProperties;
             }
         }
 
@@ -565,7 +565,7 @@ namespace MasterOpc.Configurator
         /// </summary>
         public IElementCollection ChildElements
         {
-            get { if (_childElements == null) _childElements = new SchemeElementCollection(this); return (IElementCollection)_childElements; }
+            get { if (_childElements == null) _childElements = new SchemeElementCollection(this); return _childElements; }
         }
 
         /// <summary>
