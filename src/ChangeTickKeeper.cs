@@ -58,8 +58,7 @@ namespace MasterOpc.Configurator
                 // parents are ignored.
                 foreach (GetChangeTickParentHandler getHandler in getParents)
                 {
-                    IChangeTickable parent = getHandler();
-                    return parent;
+                    return getHandler();
                 }
                 return null;
             }

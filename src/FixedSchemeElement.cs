@@ -317,8 +317,7 @@ namespace MasterOpc.Configurator
                 {
                     return false;
                 }
-                bool result = (bool)standartProperty.Value;
-                return result;
+                return (bool)standartProperty.Value;
             }
         }
 
@@ -332,8 +331,7 @@ namespace MasterOpc.Configurator
                 {
                     return false;
                 }
-                bool result = (bool)standartProperty.Value;
-                return result;
+                return (bool)standartProperty.Value;
             }
         }
         
@@ -347,8 +345,7 @@ namespace MasterOpc.Configurator
                 {
                     return false;
                 }
-                bool result = (bool)standartProperty.Value;
-                return result;
+                return (bool)standartProperty.Value;
             }
         }
 
@@ -362,8 +359,7 @@ namespace MasterOpc.Configurator
                 {
                     return false;
                 }
-                bool result = (bool)standartProperty.Value;
-                return result;
+                return (bool)standartProperty.Value;
             }
         }
 
@@ -420,8 +416,7 @@ namespace MasterOpc.Configurator
 				{
 					return false;
 				}
-				bool result = (bool)standartProperty.Value;
-				return result;
+				return (bool)standartProperty.Value;
 			}
 		}
 
@@ -439,8 +434,7 @@ namespace MasterOpc.Configurator
 				{
 					return true;
 				}
-				bool result = (bool)standartProperty.Value;
-				return result;
+				return (bool)standartProperty.Value;
 			}
 		}
 

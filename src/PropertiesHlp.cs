@@ -33,14 +33,11 @@ namespace MasterOpc.Configurator
             ArrayList properties = new ArrayList();
             foreach (PropertyDescription description in descriptions)
             {
-                string propName = description.Name;
-                PersistProperty persist = FindProperty(persistProperties, propName);
+                PersistProperty persist = FindProperty(persistProperties, description.Name);
                 
                 // A description with no persisted value still gets a property; persist is then
                 // null.
-                Property p = new Property(description, persist);
-
-                properties.Add(p);
+                properties.Add(new Property(description, persist));
             }
             return (Property[])properties.ToArray(typeof(Property));
         }

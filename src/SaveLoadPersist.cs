@@ -53,14 +53,12 @@ MasterOpc.Description - описание элемента
 		public static RootDescription LoadConfigFromString(string description)
 		{
 			StringReader reader;
-			RootDescription result;
 				
 			// Попытка №1: Загрузка из XML схемы с namespace.
 			try
 			{
 				reader = new StringReader(description);
-				result = (RootDescription)XmlSerialization.Load(typeof(NamespacedRootDescription), reader);
-				return result;
+				return (RootDescription)XmlSerialization.Load(typeof(NamespacedRootDescription), reader);
 			}
 			catch (Exception eNamespace)
 			{
@@ -79,8 +77,7 @@ MasterOpc.Description - описание элемента
 			// Попытка №2: загрузка из XML схемы без namespace.
 			StringReader reader2 = new StringReader(description);
 			// Unlike attempt 1, exceptions here reach the caller.
-			RootDescription root = (RootDescription)XmlSerialization.Load(TypeOfDescription, reader2); //исключение вылетает в случае проблем при загрузке
-			return root;
+			return (RootDescription)XmlSerialization.Load(TypeOfDescription, reader2); //исключение вылетает в случае проблем при загрузке
 		}
 
 		private static Type TypeOfDescription 

@@ -19,8 +19,7 @@ namespace MasterOpc.Configurator
 
 		public ISchemeCommand Pop()
 		{
-			ISchemeCommand command = (ISchemeCommand)commands.Pop();
-			return command;
+			return (ISchemeCommand)commands.Pop();
 		}
 
 		public bool IsEmpty

@@ -684,9 +684,7 @@ namespace MasterOpc.Configurator
             // ids with the source; the parent argument is not used.
             IPersistElement persist = PersistElement;
             PropertiesHlp.ChangePersistIds(persist);
-            SchemeElement newElement = new SchemeElement(Description, persist);
-            
-            return newElement;
+            return new SchemeElement(Description, persist);
         }
 
         public override string ToString()

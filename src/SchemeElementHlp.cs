@@ -233,8 +233,7 @@ namespace MasterOpc.Configurator
 					Property property = iprop as Property;
 					if (property != null)
 					{
-						ISchemeElement se = new RuntimePropertySchemeElement(element, property);
-						return se;
+						return new RuntimePropertySchemeElement(element, property);
 					}
 				}
 			}

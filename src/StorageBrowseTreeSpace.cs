@@ -62,11 +62,9 @@ namespace MasterOpc.Configurator
                 Dictionary<KeyValuePair<StorageBrowseTreeSpaceItem, string>, SchemeElementChilds> new_elementIndex =
                     new Dictionary<KeyValuePair<StorageBrowseTreeSpaceItem, string>, SchemeElementChilds>();
 
-                SchemeElementChilds new_root_elements = null;
-
                 // The root set has no owning element and holds the single root item, which has no
                 // parent.
-                new_root_elements = new SchemeElementChilds(null, new StorageBrowseTreeSpaceItem[] { new StorageBrowseTreeSpaceItem(null, root) });
+                SchemeElementChilds new_root_elements = new SchemeElementChilds(null, new StorageBrowseTreeSpaceItem[] { new StorageBrowseTreeSpaceItem(null, root) });
 
                 Queue<SynchronizeItemInfo> queue = new Queue<SynchronizeItemInfo>();
                 queue.Enqueue(new SynchronizeItemInfo(root, new_root_elements.Childs[0], null));

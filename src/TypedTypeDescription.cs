@@ -45,8 +45,7 @@ namespace MasterOpc.Configurator
             {
                 values.Add(member.Value);
             }
-            StandardValuesCollection Svc = new StandardValuesCollection(values);
-            return Svc;
+            return new StandardValuesCollection(values);
 
         }
 
@@ -69,12 +68,11 @@ namespace MasterOpc.Configurator
                 if (value.ToString() == member.DisplayName)
                     return member.Value;
             }
-            Type valueType = typeDesc.ValueType;
             try
             {
                 // If the conversion fails, the error is traced and thrown again, so the input is
                 // rejected.
-                return Convert.ChangeType(value, valueType);
+                return Convert.ChangeType(value, typeDesc.ValueType);
             }
             catch (Exception ex)
             {

@@ -338,8 +338,7 @@ namespace MasterOpc.Configurator.GUI
 				throw new UncompartibleLibraryException(persistElement);
 			}
 
-			SchemeElement childElement = new SchemeElement(description, persistElement);
-			Add(childElement);
+			Add(new SchemeElement(description, persistElement));
 		}
 
 		public void Paste()
@@ -357,9 +356,7 @@ namespace MasterOpc.Configurator.GUI
 				{
 					// The clone is made against the target parent, so every paste gets fresh
 					// copies and the buffer can be pasted again.
-					ISchemeElement cloneElement = element.Clone(SingleSelectedElement);
-
-					SingleSelectedElement.TreeElement.ChildElements.Add(cloneElement);
+					SingleSelectedElement.TreeElement.ChildElements.Add(element.Clone(SingleSelectedElement));
 				}
 			}
 		}
@@ -368,8 +365,7 @@ namespace MasterOpc.Configurator.GUI
 		{
 			if (SingleSelectedElement != null)
 			{
-				SchemeElement newElement = new SchemeElement(elementDescription);
-				SingleSelectedElement.TreeElement.ChildElements.Add(newElement);
+				SingleSelectedElement.TreeElement.ChildElements.Add(new SchemeElement(elementDescription));
 			}
 		}
 
@@ -386,8 +382,7 @@ namespace MasterOpc.Configurator.GUI
 			{
 				throw new Exception(String.Format("Описание категории {0} в элементе {1} не найдено", category, SingleSelectedElement.TreeElement.NameInTree));
 			}
-			SchemeElement newElement = new SchemeElement(childDescs[0]);
-			SingleSelectedElement.TreeElement.ChildElements.Add(newElement);
+			SingleSelectedElement.TreeElement.ChildElements.Add(new SchemeElement(childDescs[0]));
 		}
 
 		public void Add(SchemeElement element)
@@ -423,9 +418,8 @@ namespace MasterOpc.Configurator.GUI
 				return;
 			}
 
-			int firstIndexOfSelected = 0;
 			ISchemeElement firstSelectedElement = (ISchemeElement)ArrayHlp.FirstElement(SelectedElements);
-			firstIndexOfSelected = ParentOfSelected.TreeElement.ChildElements.IndexOf(firstSelectedElement);
+			int firstIndexOfSelected = ParentOfSelected.TreeElement.ChildElements.IndexOf(firstSelectedElement);
 			int selectedElementsCount = SelectedElements.Count;
 			int offset = 0;
 			if (kind == ActionKind.MoveUp)
@@ -466,12 +460,10 @@ namespace MasterOpc.Configurator.GUI
                     MoveDown();
                     break;
                 case ActionKind.StoreLibrary:
-                    string libFilePath = (string)args[0];
-                    SaveLibrary(libFilePath);
+                    SaveLibrary((string)args[0]);
                     break;
                 case ActionKind.LoadLibrary:
-                    string filePath = (string)args[0];
-                    this.LoadLibrary(filePath);
+                    this.LoadLibrary((string)args[0]);
                     break;
 				case ActionKind.SortByName:
 					this.SortByName();
@@ -498,8 +490,7 @@ namespace MasterOpc.Configurator.GUI
 					{
 						return;
 					}
-					int count = (int)args[0];
-					Duplicate(count);
+					Duplicate((int)args[0]);
 					break;
 				case ActionKind.InsertCardItems:         
 					// Without arguments a whole configuration is added. With arguments, args must

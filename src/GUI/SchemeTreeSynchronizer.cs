@@ -86,10 +86,9 @@ namespace MasterOpc.Configurator.GUI
                 node.SelectedImageIndex = newImageIndex;
 
             TreeNodeChangeTick nodeTick = node as TreeNodeChangeTick;
-            long treeNodeChangeTick = 0;
             if (nodeTick != null)
             {
-                treeNodeChangeTick = ExtractChildsChangeTick(element);
+                long treeNodeChangeTick = ExtractChildsChangeTick(element);
                 // Children are rebuilt only when the element's tick differs, so unchanged subtrees
                 // are left as they are.
                 if (nodeTick.LastChildsChangeTick != treeNodeChangeTick)
@@ -125,8 +124,7 @@ namespace MasterOpc.Configurator.GUI
                 ISchemeElement element = elements[i];
                 if (nodes.Count < i + 1)
                 {
-                    TreeNodeChangeTick newNode = new TreeNodeChangeTick(element.TreeElement.NameInTree);
-                    nodes.Insert(i, newNode);
+                    nodes.Insert(i, new TreeNodeChangeTick(element.TreeElement.NameInTree));
                 }
                 UpdateNode(nodes[i], element);
             }
@@ -134,8 +132,7 @@ namespace MasterOpc.Configurator.GUI
             // Surplus nodes are removed from the end.
             while (nodes.Count > eCount)
             {
-                int lastIndex = nodes.Count - 1;
-                nodes.RemoveAt(lastIndex);
+                nodes.RemoveAt(nodes.Count - 1);
             }
         }
 
@@ -152,8 +149,7 @@ namespace MasterOpc.Configurator.GUI
         /// <param name="nodes"></param>
         private TreeNode AddNode(TreeNodeCollection nodes, ISchemeElement schemeElement)
         {
-            string name = GetElementName(schemeElement);
-            TreeNode response = new TreeNode(name);
+            TreeNode response = new TreeNode(GetElementName(schemeElement));
             response.Tag = schemeElement;
 
             nodes.Add(response);

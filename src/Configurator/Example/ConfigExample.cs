@@ -32,16 +32,14 @@ using ALVAVIOSystem.Library;
 			Assembly extentionAssembly = Assembly.GetAssembly(type);
 			// Returns null when no resource matches resFileName, so the using block in LoadObject
 			// then holds a null stream.
-			Stream result = extentionAssembly.GetManifestResourceStream(type, resFileName);
-			return result;
+			return extentionAssembly.GetManifestResourceStream(type, resFileName);
 		}
 
 		private static object LoadObject(Type type, string resFileName)
 		{
 			using (Stream io = GetStream(resFileName))
 			{
-                object result = XmlSerialization.Load(type, io);
-                return result;
+                return XmlSerialization.Load(type, io);
             }
 
 			
