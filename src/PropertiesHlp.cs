@@ -115,14 +115,14 @@ namespace MasterOpc.Configurator
 
         public static IRuntimeProperty[] SelectRuntimeProperties(Property[] properties)
         {
-            ArrayList properties2 = new ArrayList();
+            ArrayList runtimeProperties = new ArrayList();
             foreach (Property p in properties)
             {
                 if (p.PropertyDescription.IsRuntime)
-                    properties2.Add(p);
+                    runtimeProperties.Add(p);
             }
             // Only runtime properties are kept; the result may be empty.
-            return (IRuntimeProperty[])properties2.ToArray(typeof(IRuntimeProperty));
+            return (IRuntimeProperty[])runtimeProperties.ToArray(typeof(IRuntimeProperty));
         }
 
         public static PersistProperty[] MakePersistProperties(IProperty[] props)

@@ -38,7 +38,7 @@ namespace MasterOpc.Configurator
         /// Counter of constructors still running; it is raised and lowered around ApplyPersist, so
         /// it goes back to zero when construction ends.
         /// </summary>
-        static int i=0;
+        static int runningConstructors=0;
 
         public SchemeElement()
         {
@@ -51,12 +51,12 @@ namespace MasterOpc.Configurator
 
         public SchemeElement(IElementDescription description, IPersistElement persist)
         {
-            i++;
+            runningConstructors++;
             this._description = description;
             // Persisted values are applied after the description is set, because the property set
             // and the child lookup both come from the description.
             ApplyPersist(persist);
-            i--;
+            runningConstructors--;
         }
 
         public ICollection AvailableDescriptions
