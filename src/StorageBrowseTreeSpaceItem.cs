@@ -38,14 +38,10 @@ namespace MasterOpc.Configurator
         {
             get
             {
-                string response;
-
                 lock (Synchro)
                 {
-                    response = StorageBrowseTreeSpace.GetFullName(this);
+                    return StorageBrowseTreeSpace.GetFullName(this);
                 }
-
-                return response;
             }
         }
 
@@ -53,14 +49,10 @@ namespace MasterOpc.Configurator
         {
             get
             {
-                string response;
-
                 lock (Synchro)
                 {
-                    response = _Name;
+                    return _Name;
                 }
-
-                return response;
             }
         }
 
@@ -69,14 +61,10 @@ namespace MasterOpc.Configurator
         {
             get
             {
-                IBrowseItemProperty[] response;
-
                 lock (Synchro)
                 {
-                    response = _Properties;
+                    return _Properties;
                 }
-
-                return response;
             }
         }
 
@@ -85,14 +73,10 @@ namespace MasterOpc.Configurator
         {
             get
             {
-                bool response;
-
                 lock (Synchro)
                 {
-                    response = _IsDaItem;
+                    return _IsDaItem;
                 }
-
-                return response;
             }
         }
 
@@ -100,14 +84,10 @@ namespace MasterOpc.Configurator
         {
             get
             {
-                bool response;
-
                 lock (Synchro)
                 {
-                    response = _IsHdaItem;
+                    return _IsHdaItem;
                 }
-
-                return response;
             }
         }
 
@@ -115,14 +95,10 @@ namespace MasterOpc.Configurator
         {
             get
             {
-                bool response;
-
                 lock (Synchro)
                 {
-                    response = _IsDaGroup;
+                    return _IsDaGroup;
                 }
-
-                return response;
             }
         }
 
@@ -130,14 +106,10 @@ namespace MasterOpc.Configurator
         {
             get
             {
-                bool response;
-
                 lock (Synchro)
                 {
-                    response = _IsHdaGroup;
+                    return _IsHdaGroup;
                 }
-
-                return response;
             }
         }
 

@@ -75,14 +75,12 @@ namespace MasterOpc.Configurator
         {
             get 
             {
-                string _value;
                 lock (Synchro)
                 {
                     // The item id is the parent's full name joined with the property name; the
                     // parent's FullName is read inside this lock but is not guarded by it.
-                    _value = StringSeparation.AddToEnd(Parent.FullName, name);
+                    return StringSeparation.AddToEnd(Parent.FullName, name);
                 }
-                return _value;
             }
         }
 
@@ -90,12 +88,10 @@ namespace MasterOpc.Configurator
         {
             get 
             {
-                string _value;
                 lock (Synchro)
                 {
-                    _value = _Description;
+                    return _Description;
                 }
-                return _value;
             }
         }
 
@@ -103,12 +99,10 @@ namespace MasterOpc.Configurator
         {
             get 
             {
-                object _value;
                 lock (Synchro)
                 {
-                    _value = _Value;
+                    return _Value;
                 }
-                return _value;
             }
         }
 
@@ -116,12 +110,10 @@ namespace MasterOpc.Configurator
         {
             get 
             {
-                int _value;
                 lock (Synchro)
                 {
-                    _value = _PropertyID;
+                    return _PropertyID;
                 }
-                return _value;
             }
         }
 
@@ -129,12 +121,10 @@ namespace MasterOpc.Configurator
         {
             get 
             {
-                Type _value;
                 lock (Synchro)
                 {
-                    _value = _ValueType;
+                    return _ValueType;
                 }
-                return _value;
             }
         }
         #endregion
