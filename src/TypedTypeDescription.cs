@@ -68,11 +68,12 @@ namespace MasterOpc.Configurator
                 if (value.ToString() == member.DisplayName)
                     return member.Value;
             }
+            Type valueType = typeDesc.ValueType;
             try
             {
                 // If the conversion fails, the error is traced and thrown again, so the input is
                 // rejected.
-                return Convert.ChangeType(value, typeDesc.ValueType);
+                return Convert.ChangeType(value, valueType);
             }
             catch (Exception ex)
             {
